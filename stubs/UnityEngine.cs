@@ -1,5 +1,5 @@
-// Stand-in for Unity (UnityEngine, .UI, .SceneManagement): the members the game's scripts call, plus Engine
-// and SceneManager.Register for the host that plays the player's part. Nothing is drawn; sounds print a line.
+// Stand-in for Unity's engine (UnityEngine): the members the game's scripts call, plus Engine, the frame
+// loop that the host runs as the player. Nothing is drawn; sounds print a line.
 using System;
 using System.Collections.Generic;
 using System.Linq;
