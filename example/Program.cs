@@ -47,13 +47,15 @@ public static class Program
         Engine.RunFrame(Frame);
     }
 
+    // The tiles in view, lowest first.
+    public static MedinesPlytosControl[] Tiles() => Engine.Objects.Where(o => o.activeInHierarchy)
+        .Select(o => o.GetComponent<MedinesPlytosControl>()).Where(t => t != null).OrderBy(t => t.transform.position.y).ToArray();
+
     // Touches the lowest tile that takes a touch, as its Button calls disablebutton, then runs a frame.
     public static bool Tap()
     {
-        var tile = Engine.Objects.Select(o => o.GetComponent<MedinesPlytosControl>())
-            .Where(t => t != null && t.gameObject.activeInHierarchy && t.GetComponent<Image>().raycastTarget
-                && t.GetComponent<Button>().interactable && Game.PagrUIm.GetComponent<CanvasGroup>().blocksRaycasts)
-            .OrderBy(t => t.transform.position.y).FirstOrDefault();
+        var tile = Tiles().FirstOrDefault(t => t.GetComponent<Image>().raycastTarget
+            && t.GetComponent<Button>().interactable && Game.PagrUIm.GetComponent<CanvasGroup>().blocksRaycasts);
         tile?.disablebutton();
         Engine.RunFrame(Frame);
         return tile != null;

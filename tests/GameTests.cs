@@ -27,9 +27,6 @@ public class GameTests
         return output.ToString();
     }
 
-    static MedinesPlytosControl[] Tiles() => Engine.Objects.Where(o => o.activeInHierarchy)
-        .Select(o => o.GetComponent<MedinesPlytosControl>()).Where(t => t != null).OrderBy(t => t.transform.position.y).ToArray();
-
     static void Die()
     {
         for (var frame = 0; frame < 600 && !MedzioValdytojas.ArMedisMires; frame++) Engine.RunFrame(Program.Frame);
@@ -41,7 +38,7 @@ public class GameTests
         for (var start = 0; start < 4; start++)
         {
             Run(Program.Start);
-            var tiles = Tiles();
+            var tiles = Program.Tiles();
             Assert.Equal(new[] { 1, 0, 0, 0, 0, 0 }, tiles.Select(t => t.IdForTheForStart));
             Assert.All(tiles, t => Assert.Same(Game.PagrUIm.transform, t.transform.parent));
             for (var i = 1; i < tiles.Length; i++) Assert.NotEqual(tiles[i - 1].transform.position.x, tiles[i].transform.position.x);
@@ -57,7 +54,7 @@ public class GameTests
     {
         Run(Program.Start);
         Engine.RunFrame(Program.Frame);
-        var tiles = Tiles();
+        var tiles = Program.Tiles();
         Assert.All(tiles.Skip(1), t => Assert.False(t.GetComponent<Image>().raycastTarget));
         Assert.True(Program.Tap());
         Assert.True(MedzioValdytojas.ArPradejoMedisAugti);
@@ -76,7 +73,7 @@ public class GameTests
         var before = Game.transform.position.y;
         Engine.RunFrame(0.1f);
         Assert.Equal(7.6f * 0.1f, Game.transform.position.y - before, 3);
-        var rows = Math.Round((Tiles().Max(t => t.transform.localPosition.y) + 192.96) / 127.1);
+        var rows = Math.Round((Program.Tiles().Max(t => t.transform.localPosition.y) + 192.96) / 127.1);
         Assert.Equal(5 + Math.Ceiling(before / 2.45), rows);
 
         Run(() => { Program.Start(); Program.Tap(); }, "SpeedIni=16");
