@@ -45,8 +45,9 @@ public class GameTests
         }
         Assert.Equal("0", Game.MedzioTaskai.text);
         Assert.False(Game.PomirtinesCanvas.activeInHierarchy);
-        Assert.True(Game.MessageBoard.activeInHierarchy);
-        Assert.False(Game.IsejimoMyg.activeInHierarchy);
+        Assert.False(Game.MessageBoard.activeInHierarchy);
+        Run(Program.Start, "UpdOn=true");
+        Assert.Equal((true, false), (Game.MessageBoard.activeInHierarchy, Game.IsejimoMyg.activeInHierarchy));
     }
 
     [Fact]
@@ -117,7 +118,7 @@ public class GameTests
     [Fact]
     public void TheMessageBoardOpensTheUpdateAndCloses()
     {
-        Run(Program.Start, "UpdSource=https://example.com/medis");
+        Run(Program.Start, "UpdOn=true\nUpdSource=https://example.com/medis");
         Assert.Contains("open https://example.com/medis", Run(Game.MessageButtonAction));
         Assert.True(Game.IsejimoMyg.activeInHierarchy);
         Game.MessageCanvasExit();
@@ -129,7 +130,7 @@ public class GameTests
     {
         Run(Program.Start);
         Assert.Equal((true, 2, false), (MedzioValdytojas.AdOn, MedzioValdytojas.AdInt, MedzioValdytojas.UpdOpt));
-        Run(Program.Start, "AdInt=3\nX.TreeTap.AdInt=4\nUpdOpt=true");
+        Run(Program.Start, "AdInt=3\nX.TreeTap.AdInt=4\nUpdOn=true\nUpdOpt=true");
         Assert.Equal((4, true), (MedzioValdytojas.AdInt, Game.IsejimoMyg.activeInHierarchy));
         Assert.Equal((4, 1), (PlayerPrefs.GetInt("AdInt"), PlayerPrefs.GetInt("UpdOpt")));
     }

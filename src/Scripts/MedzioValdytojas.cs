@@ -100,7 +100,6 @@ public class MedzioValdytojas : MonoBehaviour {
         LoadSettings();
         RemoteSettings.Updated += HandleRemoteUpdate;
         RemoteSettings.ForceUpdate();
-        UpdOn = true;
         if(UpdOn)
         {
             MessageBoard.SetActive(true);
