@@ -3,10 +3,10 @@ using UnityEngine.UI;
 
 public class MedinesPlytosControl : MonoBehaviour {
 
-    private bool HasBeedUsed;
+    private bool HasBeenUsed;
     public GameObject taskaskurmire;
-    private bool Useone;
-    private bool usetwo;
+    private bool HasBeenMissed;
+    private bool HasBeenCounted;
     public int IdForTheForStart;
     // Use this for initialization
     void Start () {
@@ -26,14 +26,14 @@ public class MedinesPlytosControl : MonoBehaviour {
                 GetComponent<Image>().raycastTarget = false;
             }
         }
-        if (!HasBeedUsed)
+        if (!HasBeenUsed)
         {
 
-            if (taskaskurmire.transform.position.y < Camera.main.transform.position.y - 5.0f && Useone == false)
+            if (taskaskurmire.transform.position.y < Camera.main.transform.position.y - 5.0f && HasBeenMissed == false)
             {
                 MedzioValdytojas.ArMedisMires = true;
                 GetComponent<Animator>().SetTrigger("Pressed");
-                Useone = true;
+                HasBeenMissed = true;
             }
         }
         if(taskaskurmire.transform.position.y < Camera.main.transform.position.y - 10.0f)
@@ -43,17 +43,17 @@ public class MedinesPlytosControl : MonoBehaviour {
     }
     public void disablebutton()
     {
-        if(usetwo == false)
+        if(HasBeenCounted == false)
         {
             if(IdForTheForStart > 0)
             {
                 MedzioValdytojas.ArPradejoMedisAugti = true;
             }
             MedzioValdytojas.MedzioTaskuSkaicius += 1;
-            usetwo = true;
+            HasBeenCounted = true;
         }
          
         GetComponent<Button>().interactable = false;
-        HasBeedUsed = true;
+        HasBeenUsed = true;
     }
 }
