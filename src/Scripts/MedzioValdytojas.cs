@@ -8,7 +8,7 @@ public class MedzioValdytojas : MonoBehaviour {
 
     float yAxis;
     int lastPosition;
-    int worker;
+    int currentPosition;
     public GameObject MedzioGabalas;
     public float[] KurStatytMediPerX; 
     public GameObject PagrUIm;
@@ -21,7 +21,7 @@ public class MedzioValdytojas : MonoBehaviour {
     public Text mirtiesgeriausiastaskai;
     public GameObject PomirtinesCanvas;
     public GameObject EinamasisCanvasas;
-    bool useone, usetwo;
+    bool deathSoundPlayed, growthStarted;
     public AudioClip MedzioMirtiesgarsas;
     public GameObject MedzioMuzikosGrojiklis;
     public float KiekSecPalauktPradzioj = 2;
@@ -61,9 +61,9 @@ public class MedzioValdytojas : MonoBehaviour {
                 PagrUIm.GetComponent<CanvasGroup>().blocksRaycasts = false; //padaro, kad negalima butu spausti ant plyteliu
                 Invoke("Activatecanvas", 1); //po sekundes suaktyvina pomirtinis kanvesas
                 EinamasisCanvasas.SetActive(false); //nuima sito einamo kanvaso kad neuztrugdytu
-                if (useone == false) //sito useone tam kad sitas isjungimas animacijos butu naudojamas 1 karta savo gyvavimo cikla
+                if (deathSoundPlayed == false) //sito deathSoundPlayed tam kad sitas isjungimas animacijos butu naudojamas 1 karta savo gyvavimo cikla
                 {
-                    useone = true;
+                    deathSoundPlayed = true;
                     MedzioMuzikosGrojiklis.GetComponent<AudioSource>().Stop();
                     GetComponent<AudioSource>().PlayOneShot(MedzioMirtiesgarsas,1);
                 }
@@ -81,9 +81,9 @@ public class MedzioValdytojas : MonoBehaviour {
             yAxis = yAxis + 2.45f;
             CreateTheTiles();
         }
-        if (ArPradejoMedisAugti == true && usetwo == false)
+        if (ArPradejoMedisAugti == true && growthStarted == false)
         {
-            usetwo = true;
+            growthStarted = true;
             InvokeRepeating("MedzioAugimoGreitis", 0, 3);
             MedzioMuzikosGrojiklis.GetComponent<AudioSource>().time = KiekSecPalauktPradzioj;
             MedzioMuzikosGrojiklis.GetComponent<AudioSource>().Play();
@@ -131,15 +131,15 @@ public class MedzioValdytojas : MonoBehaviour {
     }
     void CreateTheTiles()
     {
-        lastPosition = worker;
-        while (worker == lastPosition)
+        lastPosition = currentPosition;
+        while (currentPosition == lastPosition)
         {
-            worker = Random.Range(0, 4);
+            currentPosition = Random.Range(0, 4);
         }
         MedzioGabaluYpoz += 127.1f;
-        GameObject TaBlocksTile = (GameObject)Instantiate(MedzioGabalas); //instantiate nustato objekta pagal prefab
-        TaBlocksTile.GetComponent<RectTransform>().anchoredPosition = new Vector3(KurStatytMediPerX[worker], MedzioGabaluYpoz, transform.position.z); //nustato jo kur maz instantiate nes cia seno varianto ilgas daiktas 
-        TaBlocksTile.transform.SetParent(PagrUIm.transform, false); //nustato blocko transforma pagal transform parenta , false nes tokiu budu jis nenustatys pozicijos relationship su tevu
+        GameObject tile = (GameObject)Instantiate(MedzioGabalas); //instantiate nustato objekta pagal prefab
+        tile.GetComponent<RectTransform>().anchoredPosition = new Vector3(KurStatytMediPerX[currentPosition], MedzioGabaluYpoz, transform.position.z); //nustato jo kur maz instantiate nes cia seno varianto ilgas daiktas 
+        tile.transform.SetParent(PagrUIm.transform, false); //nustato blocko transforma pagal transform parenta , false nes tokiu budu jis nenustatys pozicijos relationship su tevu
     }
     void MedzioAugimoGreitis() //Didina medzio greiti per laika
     {
