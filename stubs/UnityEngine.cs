@@ -29,10 +29,10 @@ public class Object
     internal bool destroyed;
 
     // A copied field that points into the original points at its copy.
-    public static Object Instantiate(Object original)
+    public static GameObject Instantiate(GameObject original)
     {
         var copies = new Dictionary<Object, Object>();
-        var copy = Copy((GameObject)original, copies);
+        var copy = Copy(original, copies);
         copy.transform.parent = null;
         foreach (var component in copies.Values.OfType<Component>())
             for (var type = component.GetType(); type != typeof(Object); type = type.BaseType)

@@ -137,7 +137,7 @@ public class MedzioValdytojas : MonoBehaviour {
             currentPosition = Random.Range(0, 4);
         }
         MedzioGabaluYpoz += 127.1f;
-        GameObject tile = (GameObject)Instantiate(MedzioGabalas); //instantiate nustato objekta pagal prefab
+        GameObject tile = Instantiate(MedzioGabalas); //instantiate nustato objekta pagal prefab
         tile.GetComponent<RectTransform>().anchoredPosition = new Vector3(KurStatytMediPerX[currentPosition], MedzioGabaluYpoz, transform.position.z); //nustato jo kur maz instantiate nes cia seno varianto ilgas daiktas 
         tile.transform.SetParent(PagrUIm.transform, false); //nustato blocko transforma pagal transform parenta , false nes tokiu budu jis nenustatys pozicijos relationship su tevu
     }
